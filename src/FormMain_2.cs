@@ -983,7 +983,7 @@ namespace SolveTra
                         }
                         // The browser may already have been opened by the timed random launch but
                         // failed. In that case the same failure message is shown.
-                        if (BL.BrowserIsOpen && BL.BrowserOpenFailed)
+                        else if (BL.BrowserIsOpen && BL.BrowserOpenFailed)
                         {
                             AppLog.Info("【点击填写调查问卷按钮时，之前浏览器被随机定时打开过，但是打开失败了，给出打开浏览器失败提醒】");
                             MessageBox.Show("打开浏览器失败，找不到可以启动的浏览器，请检查浏览器！");

@@ -51,6 +51,7 @@ namespace Spire.PdfViewer.Forms
             foreach (PdfPageBase page in document.Pages)
             {
                 float w = page.Size.Width * 96 / 72, h = page.Size.Height * 96 / 72;
+                e.Graphics.FillRectangle(Brushes.White, 0, top, w, h);
                 e.Graphics.DrawRectangle(Pens.Silver, 0, top, w - 1, h - 1);
                 top += h;
             }
