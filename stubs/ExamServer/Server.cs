@@ -58,6 +58,8 @@ namespace ExamServer
 
         public string ZipName => "test_" + Exam.TestId + ".zip";
 
+        public string BaseUrl { get; private set; }
+
         /// <summary>
         /// test_&lt;TestId&gt;/paper_&lt;PaperId&gt;/item_&lt;TestItemId&gt;.pdf for every PDF in data/pdf
         /// </summary>
@@ -81,7 +83,8 @@ namespace ExamServer
 
         public void Start(int port)
         {
-            listener.Prefixes.Add($"http://127.0.0.1:{port}/");
+            BaseUrl = $"http://127.0.0.1:{port}";
+            listener.Prefixes.Add(BaseUrl + "/");
             listener.Start();
             listener.BeginGetContext(OnContext, null);
         }
