@@ -22,6 +22,20 @@ namespace SolveTra.Tests
     {
         public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
 
+        /// <summary>
+        /// Under Mono, the first use of System.Web's HttpUtility in a test's AppDomain puts the web
+        /// configuration in place of the AppDomain's own, and the program's settings read empty
+        /// from then on (mono/mono#20196; a program's own main AppDomain is not hit). Make that
+        /// happen once here and put the AppDomain's configuration back.
+        /// </summary>
+        static Harness()
+        {
+            var field = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            object own = field?.GetValue(null);
+            System.Web.HttpUtility.UrlEncode(" ");
+            field?.SetValue(null, own);
+        }
+
         public static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);
@@ -84,6 +98,18 @@ namespace SolveTra.Tests
 
         public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
+        /// <summary>
+        /// A private field of the program's forms, read as a test would look at the screen.
+        /// </summary>
+        public static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(owner);
+
+        /// <summary>
+        /// Raises a control's own event as the mouse would (OnClick, OnDoubleClick).
+        /// </summary>
+        public static void Raise(Control control, string method, EventArgs args = null) =>
+            typeof(Control).GetMethod(method, System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(control, new object[] { args ?? EventArgs.Empty });
+
         public static T Open<T>() where T : Form => Application.OpenForms.OfType<T>().LastOrDefault(f => f.Visible);
 
         /// <summary>
@@ -116,6 +142,12 @@ namespace SolveTra.Tests
         /// </summary>
         public static void CloseAll(Server server)
         {
+            CloseForms();
+            server.Stop();
+        }
+
+        public static void CloseForms()
+        {
             AppConfig.IsCheckTime = false;
             GlobalTimer.Dispose();
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
@@ -124,7 +156,6 @@ namespace SolveTra.Tests
                 form.Hide();
                 form.Dispose();
             }
-            server.Stop();
         }
 
         /// <summary>
