@@ -37,7 +37,7 @@ namespace ExamServer
         public DateTime StartTime = DateTime.Now;
         public byte[] Zip;
 
-        readonly string storageDir;
+        public readonly string StorageDir;
         readonly HttpListener listener = new HttpListener();
         readonly object sync = new object();
         // token -> student number; the active token of each student; superseded tokens
@@ -49,7 +49,7 @@ namespace ExamServer
 
         public Server(string dataDir, string storageDir)
         {
-            this.storageDir = storageDir;
+            StorageDir = storageDir;
             Students = JsonConvert.DeserializeObject<List<User>>(File.ReadAllText(Path.Combine(dataDir, "students.json")));
             Exam = JsonConvert.DeserializeObject<Exam>(File.ReadAllText(Path.Combine(dataDir, "exam.json")));
             PublicKey = File.ReadAllText(Path.Combine(dataDir, "publickey.pem"));
@@ -266,8 +266,8 @@ namespace ExamServer
                 case "SaveOtherStorage":
                     {
                         who = form["fileName"];
-                        Directory.CreateDirectory(storageDir);
-                        File.WriteAllText(Path.Combine(storageDir, Path.GetFileName(form["fileName"])), form["context"], Encoding.UTF8);
+                        Directory.CreateDirectory(StorageDir);
+                        File.WriteAllText(Path.Combine(StorageDir, Path.GetFileName(form["fileName"])), form["context"], Encoding.UTF8);
                         return new SaveOtherStorageRt { result = 0 };
                     }
                 default:

@@ -159,7 +159,13 @@ namespace SolveTra.Tests
         }
 
         /// <summary>
-        /// Answers the next dialog that opens: the button with the given text is clicked.
+        /// What the dialogs answered by AnswerDialogs said: their captions, labels and texts.
+        /// </summary>
+        public static readonly System.Collections.Generic.List<string> Dialogs = new System.Collections.Generic.List<string>();
+
+        /// <summary>
+        /// Answers the dialogs that open next, one after another: the button with the given text
+        /// is clicked.
         /// </summary>
         public static void AnswerDialogs(params string[] buttons)
         {
@@ -172,7 +178,13 @@ namespace SolveTra.Tests
                 {
                     return;
                 }
-                Button button = dialog.Controls.OfType<Button>().FirstOrDefault(b => b.Text == queue.Peek()) ?? dialog.Controls.OfType<Button>().First();
+                var texts = dialog.Controls.Cast<Control>().Select(c => c.Text)
+                    .Concat(dialog.GetType().GetFields(System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Where(f => f.FieldType == typeof(string)).Select(f => (string)f.GetValue(dialog)));
+                string said = dialog.Text + "|" + string.Join("|", texts);
+                Dialogs.Add(said);
+                Console.WriteLine("dialog: " + said);
+                Console.Out.Flush();
+                Button button = dialog.Controls.OfType<Button>().Single(b => b.Text == queue.Peek());
                 queue.Dequeue();
                 if (queue.Count == 0)
                 {
