@@ -25,6 +25,14 @@ namespace SolveTra.Tests
             AppConfig.TempPath = args[2];
             AppConfig.FirstHBSeconds = 1;
             AppConfig.Seconds3 = 1;
+            if (args[0] == "startfails")
+            {
+                Harness.AnswerDialogs("OK");
+                Harness.Find<Button>(Harness.Affirm(args[3]), "buttonConfirm").PerformClick();
+                Console.WriteLine("token=" + AppConfig.Token);
+                Harness.Wait(20);
+                return 3;
+            }
             FormMain_2 form = Harness.StartExam(args[3]);
             Console.WriteLine("token=" + AppConfig.Token);
             Console.Out.Flush();

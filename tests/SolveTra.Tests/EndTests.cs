@@ -232,6 +232,15 @@ namespace SolveTra.Tests
         }
 
         [Fact]
+        public void AFailedDownloadShowsItsMessageAndRestartsTheProgram()
+        {
+            server.Zip = null;
+            string restarted = Path.Combine(Harness.NewDir(), "restarted");
+            Assert.Contains("下载试题失败", RunChild("startfails", Harness.NewDir(), "20260001", restarted));
+            Assert.True(Harness.Pump(() => File.Exists(restarted), 20));
+        }
+
+        [Fact]
         public void RestartStartsANewInstanceAndEndsThisOne()
         {
             string restarted = Path.Combine(Harness.NewDir(), "restarted");
