@@ -18,6 +18,7 @@ namespace SolveTra.Tests
         {
             if (args.Length == 0)
             {
+                // a restarted instance
                 File.WriteAllText(Environment.GetEnvironmentVariable("SOLVETRA_RESTARTED"), "started");
                 return 0;
             }

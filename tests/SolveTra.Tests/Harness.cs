@@ -22,20 +22,6 @@ namespace SolveTra.Tests
     {
         public static readonly string Dir = AppDomain.CurrentDomain.BaseDirectory;
 
-        /// <summary>
-        /// Under Mono, the first use of System.Web's HttpUtility in a test's AppDomain puts the web
-        /// configuration in place of the AppDomain's own, and the program's settings read empty
-        /// from then on (mono/mono#20196; a program's own main AppDomain is not hit). Make that
-        /// happen once here and put the AppDomain's configuration back.
-        /// </summary>
-        static Harness()
-        {
-            var field = typeof(System.Configuration.ConfigurationManager).GetField("configSystem", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
-            object own = field?.GetValue(null);
-            System.Web.HttpUtility.UrlEncode(" ");
-            field?.SetValue(null, own);
-        }
-
         public static int FreePort()
         {
             var l = new TcpListener(IPAddress.Loopback, 0);

@@ -1,7 +1,48 @@
+using System;
+using System.Reflection;
+using System.Threading;
+using Xunit.Runners;
+
 namespace SolveTra.Tests
 {
     static class Program
     {
-        static int Main(string[] args) => Child.Run(args);
+        /// <summary>
+        /// With no arguments, runs every test in this process's own AppDomain, so the tests read the
+        /// program's settings from SolveTra.Tests.exe.config as the program reads its own, and ends
+        /// with "N passed, N failed". With arguments, or as a restarted instance, it is a child
+        /// process of EndTests (Child.cs).
+        /// </summary>
+        static int Main(string[] args)
+        {
+            if (args.Length > 0 || !string.IsNullOrEmpty(Environment.GetEnvironmentVariable("SOLVETRA_RESTARTED")))
+            {
+                return Child.Run(args);
+            }
+            var done = new ManualResetEvent(false);
+            int passed = 0, failed = 0;
+            using (AssemblyRunner runner = AssemblyRunner.WithoutAppDomain(Assembly.GetExecutingAssembly().Location))
+            {
+                runner.OnTestPassed = info => Console.WriteLine("[PASS] " + info.TestDisplayName);
+                runner.OnTestFailed = info => Console.WriteLine("[FAIL] " + info.TestDisplayName + Environment.NewLine + info.ExceptionMessage + Environment.NewLine + info.ExceptionStackTrace);
+                runner.OnExecutionComplete = info =>
+                {
+                    failed = info.TestsFailed;
+                    passed = info.TotalTests - info.TestsFailed - info.TestsSkipped;
+                    done.Set();
+                };
+                runner.Start(parallel: false);
+                done.WaitOne();
+                while (runner.Status != AssemblyRunnerStatus.Idle)
+                {
+                    Thread.Sleep(100);
+                }
+            }
+            Console.WriteLine($"{passed} passed, {failed} failed");
+            Console.Out.Flush();
+            // Ends the background threads the tests leave (timers, listeners) with the process.
+            Environment.Exit(failed == 0 && passed > 0 ? 0 : 1);
+            return 0;
+        }
     }
 }

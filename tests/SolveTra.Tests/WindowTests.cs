@@ -30,9 +30,9 @@ namespace SolveTra.Tests
 
         static Label Status(FormMain_2 form, int id) => Harness.Find<Label>(form, "lbStatus" + id);
         static string Count(FormMain_2 form) => Harness.Find<Label>(form, "lbAnsweredCount").Text;
-        static Panel Main(FormMain_2 form) => Harness.Find<Panel>(form, "panelMain");
-        static List<UCSingle> Singles(FormMain_2 form) => Main(form).Controls.OfType<UCSingle>().ToList();
-        static List<UCMultiple> Multiples(FormMain_2 form) => Main(form).Controls.OfType<UCMultiple>().ToList();
+        static Panel MainPanel(FormMain_2 form) => Harness.Find<Panel>(form, "panelMain");
+        static List<UCSingle> Singles(FormMain_2 form) => MainPanel(form).Controls.OfType<UCSingle>().ToList();
+        static List<UCMultiple> Multiples(FormMain_2 form) => MainPanel(form).Controls.OfType<UCMultiple>().ToList();
         static UCSingle AnswerableSingle(FormMain_2 form) => Singles(form).First(s => s.IsShowPDF && !s.IsSpecialZhuguanti);
         static void Click(Control control, string option) => Harness.Raise(control.Controls.OfType<ButtonBase>().Single(b => b.Text == option), "OnClick");
         static ItemAnswerList Saved(int id) => BL.GetUserItemAnswer().Data.ItemAnswerList.SingleOrDefault(a => a.TestItemId == id);
@@ -61,7 +61,7 @@ namespace SolveTra.Tests
             UCSingle special = Singles(form).Single(s => s.IsSpecialZhuguanti);
             Assert.EndsWith(" 主观题：(请在答题卡1上作答)", special.Controls.OfType<Label>().First().Text);
             Assert.All(special.Controls.OfType<RadioButton>(), r => Assert.False(r.Visible));
-            UCSubjective subjective = Main(form).Controls.OfType<UCSubjective>().Single();
+            UCSubjective subjective = MainPanel(form).Controls.OfType<UCSubjective>().Single();
             Assert.Equal("8. 主观题：(请在答题卡2上作答)", subjective.Controls.OfType<Label>().Single().Text);
             Assert.Equal(PDFHelper.GetPDFSize(AppConfig.Zhuguanti), subjective.Controls.OfType<Spire.PdfViewer.Forms.PdfViewer>().Single().Size);
         }
@@ -185,7 +185,7 @@ namespace SolveTra.Tests
         public void ClickingAStatusLabelScrollsToTheControlShowingItsPdf()
         {
             FormMain_2 form = Harness.StartExam("20260001");
-            Panel main = Main(form);
+            Panel main = MainPanel(form);
             PaperItem merged = AppConfig.Keguanti.Last(p => p.RawFileStatus == 0);
             Control head = main.Controls.Cast<Control>().Single(c => (c as UCSingle)?.Ids?.Contains(merged.TestItemId) == true || (c as UCMultiple)?.Ids?.Contains(merged.TestItemId) == true);
             Assert.True(head.Top > 0);
