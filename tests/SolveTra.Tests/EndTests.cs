@@ -195,6 +195,24 @@ namespace SolveTra.Tests
             Assert.True(form.Visible);
         }
 
+        [Fact]
+        public void FiveQuickPressesOnLabel10ShowTheErrorCounters()
+        {
+            FormMain_2 form = Harness.StartExam("20260001");
+            AppConfig.OtherStorageSubmitErrCounts = 3;
+            Label label10 = Harness.Find<Label>(form, "label10");
+            var press = new MouseEventArgs(MouseButtons.Left, 1, 0, 0, 0);
+            Control tip = Harness.Field<Control>(Harness.Field<ToolTip>(form, "toolTip"), "tooltip_window");
+            for (int i = 0; i < 4; i++)
+            {
+                Harness.Raise(label10, "OnMouseDown", press);
+            }
+            Assert.NotEqual("0|0|3", tip.Text);
+            Harness.Raise(label10, "OnMouseDown", press);
+            Assert.Equal("0|0|3", tip.Text);
+            Assert.True(tip.Visible);
+        }
+
         string RunChild(string mode, string temp, string number, string restarted = null)
         {
             var start = new ProcessStartInfo("mono", $"\"{Path.Combine(Harness.Dir, "SolveTra.Tests.exe")}\" {mode} {server.BaseUrl} \"{temp}\" {number}")
