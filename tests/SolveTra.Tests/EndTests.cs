@@ -54,7 +54,6 @@ namespace SolveTra.Tests
             return single;
         }
 
-        static ItemAnswerList Saved(int id) => BL.GetUserItemAnswer().Data.ItemAnswerList.SingleOrDefault(a => a.TestItemId == id);
 
         [Fact]
         public void HeartbeatsFollowTheScheduleMoveOffASubmitAndOnlyCountAThrownError()
@@ -92,7 +91,7 @@ namespace SolveTra.Tests
             handIn.PerformClick();
             Assert.True(form.Visible);
             Assert.Null(Harness.Open<FormFinish>());
-            Assert.Null(Saved(single.Id));
+            Assert.Null(Harness.Saved(single.Id));
             Assert.Equal(0, Requests("SaveUserItemAnswer"));
 
             Harness.Dialogs.Clear();

@@ -82,6 +82,11 @@ namespace SolveTra.Tests
 
         public static void Wait(double seconds) => Pump(() => false, seconds);
 
+        /// <summary>
+        /// The answer the stand-in keeps for an item of the signed-in student.
+        /// </summary>
+        public static ItemAnswerList Saved(int id) => BL.GetUserItemAnswer().Data.ItemAnswerList.SingleOrDefault(a => a.TestItemId == id);
+
         public static T Find<T>(Control parent, string name) where T : Control => (T)parent.Controls.Find(name, true).Single();
 
         /// <summary>

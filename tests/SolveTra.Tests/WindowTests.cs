@@ -35,7 +35,6 @@ namespace SolveTra.Tests
         static List<UCMultiple> Multiples(FormMain_2 form) => MainPanel(form).Controls.OfType<UCMultiple>().ToList();
         static UCSingle AnswerableSingle(FormMain_2 form) => Singles(form).First(s => s.IsShowPDF && !s.IsSpecialZhuguanti);
         static void Click(Control control, string option) => Harness.Raise(control.Controls.OfType<ButtonBase>().Single(b => b.Text == option), "OnClick");
-        static ItemAnswerList Saved(int id) => BL.GetUserItemAnswer().Data.ItemAnswerList.SingleOrDefault(a => a.TestItemId == id);
 
         [Fact]
         public void TheWindowShowsStudentPaperQrCodeStatusLabelsAndOneControlPerItem()
@@ -128,7 +127,7 @@ namespace SolveTra.Tests
             FormMain_2 form = Harness.StartExam("20260001");
             UCSingle single = AnswerableSingle(form);
             Click(single, "A");
-            Assert.True(Harness.Pump(() => Saved(single.Id)?.ItemAnswer == "A", 10));
+            Assert.True(Harness.Pump(() => Harness.Saved(single.Id)?.ItemAnswer == "A", 10));
             Assert.False(single.IsChangeAfterSubmit);
 
             // a value the window did not send stays: only changed answers are submitted
@@ -141,8 +140,8 @@ namespace SolveTra.Tests
             Assert.True(Harness.Pump(() => multiple.IsChangeAfterSubmit, 5));
 
             AppConfig.ServerUrl = url;
-            Assert.True(Harness.Pump(() => Saved(multiple.Id)?.ItemAnswer == "B", 10));
-            Assert.Equal("D", Saved(single.Id).ItemAnswer);
+            Assert.True(Harness.Pump(() => Harness.Saved(multiple.Id)?.ItemAnswer == "B", 10));
+            Assert.Equal("D", Harness.Saved(single.Id).ItemAnswer);
         }
 
         [Fact]
@@ -153,7 +152,7 @@ namespace SolveTra.Tests
             Assert.True(Harness.Pump(() => !Harness.Field<bool>(form, "isCycleSubmit"), 5));
             UCSingle single = AnswerableSingle(form);
             Click(single, "C");
-            Assert.True(Harness.Pump(() => Saved(single.Id)?.ItemAnswer == "C", 5));
+            Assert.True(Harness.Pump(() => Harness.Saved(single.Id)?.ItemAnswer == "C", 5));
         }
 
         [Fact]
