@@ -140,6 +140,8 @@ namespace SolveTra.Tests
         public static void CloseForms()
         {
             AppConfig.IsCheckTime = false;
+            // The next sign-in starts as a new program does, before its own download is done.
+            AppConfig.DownloadStatus = 0;
             GlobalTimer.Dispose();
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {

@@ -31,12 +31,19 @@ namespace SolveTra.Tests
                     passed = info.TotalTests - info.TestsFailed - info.TestsSkipped;
                     done.Set();
                 };
+                // A dialog left open blocks the run: end it as failed rather than wait.
+                var watchdog = new Timer(_ =>
+                {
+                    Console.WriteLine("stopped after 15 minutes: a test did not end");
+                    Environment.Exit(1);
+                }, null, TimeSpan.FromMinutes(15), Timeout.InfiniteTimeSpan);
                 runner.Start(parallel: false);
                 done.WaitOne();
                 while (runner.Status != AssemblyRunnerStatus.Idle)
                 {
                     Thread.Sleep(100);
                 }
+                GC.KeepAlive(watchdog);
             }
             Console.WriteLine($"{passed} passed, {failed} failed");
             Console.Out.Flush();
