@@ -19,6 +19,9 @@ namespace SolveTra.Tests
             {
                 return Child.Run(args);
             }
+            // Opens the X display for the whole run. Xvfb resets once its last client leaves, and a
+            // child process of EndTests that ends first would then leave no display to open.
+            _ = System.Windows.Forms.Screen.PrimaryScreen.Bounds;
             var done = new ManualResetEvent(false);
             int passed = 0, failed = 0;
             using (AssemblyRunner runner = AssemblyRunner.WithoutAppDomain(Assembly.GetExecutingAssembly().Location))
