@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 
@@ -31,7 +32,7 @@ namespace SolveTra.Common
                     int algorithmLength = ReadTag(reader, 0x30);
                     byte[] algorithm = reader.ReadBytes(algorithmLength);
                     byte[] rsaOid = { 0x06, 0x09, 0x2A, 0x86, 0x48, 0x86, 0xF7, 0x0D, 0x01, 0x01, 0x01 };
-                    if (algorithm.Length < rsaOid.Length || Convert.ToBase64String(algorithm.sub(0, rsaOid.Length)) != Convert.ToBase64String(rsaOid))
+                    if (!algorithm.Take(rsaOid.Length).SequenceEqual(rsaOid))
                     {
                         throw new FormatException("不是RSA公钥");
                     }
