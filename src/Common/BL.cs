@@ -284,8 +284,13 @@ namespace SolveTra.Common
             AppLog.Info("【获取已作答内容...】");
             try
             {
-                // Any failure left after the retries aborts loading with a fixed message.
-                GetUserItemAnswer();
+                // Any failure left after the retries, thrown or replied, aborts loading with a fixed
+                // message.
+                GetUserItemAnswerRt answerApi = GetUserItemAnswer();
+                if (answerApi.Result != 0)
+                {
+                    throw new Exception(answerApi.FailedReason);
+                }
 
             }
             catch (Exception ex)

@@ -193,7 +193,8 @@ namespace SolveTra.Tests
 namespace SolveTra.Tests
 {
     /// <summary>
-    /// Answers every request with one body (or status 500 when it is null) and counts them.
+    /// Answers every request with one body, or with the body chosen by its path (status 500 when
+    /// it is null), and counts them.
     /// </summary>
     public sealed class CountingServer : IDisposable
     {
@@ -201,7 +202,11 @@ namespace SolveTra.Tests
         public int Count;
         public string Url;
 
-        public CountingServer(string body)
+        public CountingServer(string body) : this(path => body)
+        {
+        }
+
+        public CountingServer(Func<string, string> bodyFor)
         {
             Url = $"http://127.0.0.1:{Harness.FreePort()}/";
             listener.Prefixes.Add(Url);
@@ -214,6 +219,7 @@ namespace SolveTra.Tests
                     {
                         HttpListenerContext ctx = listener.GetContext();
                         Interlocked.Increment(ref Count);
+                        string body = bodyFor(ctx.Request.Url.AbsolutePath);
                         ctx.Response.StatusCode = body == null ? 500 : 200;
                         byte[] b = System.Text.Encoding.UTF8.GetBytes(body ?? "");
                         ctx.Response.OutputStream.Write(b, 0, b.Length);

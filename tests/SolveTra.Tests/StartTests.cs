@@ -128,7 +128,7 @@ namespace SolveTra.Tests
         public void OnlyThrownCallsAreRetriedExceptBySubmitAnswerItemAnswersAndHeartbeat()
         {
             AppConfig.ServerErrorRetryTimes = 3;
-            using (var failing = new CountingServer(null))
+            using (var failing = new CountingServer((string)null))
             {
                 AppConfig.ServerUrl = failing.Url.TrimEnd('/');
                 Assert.ThrowsAny<Exception>(() => BL.GetStudentName("1"));
@@ -168,6 +168,15 @@ namespace SolveTra.Tests
             }
             Assert.NotEqual(served.Select(p => p.TestItemId), AppConfig.Keguanti.Select(p => p.TestItemId));
 
+            // a failure reply to the request for earlier answers stops loading like a thrown one
+            string paper = Newtonsoft.Json.JsonConvert.SerializeObject(BL.GetUserTestPaper());
+            using (var refusing = new CountingServer(path => path.EndsWith("GetUserTestPaper") ? paper : "{\"Result\":1,\"FailedReason\":\"no\"}"))
+            {
+                AppConfig.ServerUrl = refusing.Url.TrimEnd('/');
+                Assert.Equal("获取已作答内容失败,重新启动软件.", Assert.ThrowsAny<Exception>(() => BL.LoadData()).Message);
+            }
+
+            AppConfig.ServerUrl = server.BaseUrl;
             server.Exam.Paper.PaperId = null;
             Assert.Equal("学生没有安排测试", Assert.ThrowsAny<Exception>(() => BL.LoadData()).Message);
         }
