@@ -210,14 +210,16 @@ namespace SolveTra
             string qrCode = lbStudentName.Text + "#" + lbStudentNumber.Text;
             pictureBox1.Image = ZXingLibs.GetQRCode(qrCode, pictureBox1.Width, pictureBox1.Height);
 
-            // A failure loading earlier answers is ignored, and the exam starts with answeredCount
-            // left at 0.
+            // A failure loading earlier answers is logged and told to the student. The exam then
+            // starts with answeredCount left at 0.
             try
             {
                 ShowUserItemAnswered();
             }
-            catch
+            catch (Exception ex)
             {
+                AppLog.Error("获取已作答内容失败:" + ex.Message);
+                MessageBox.Show(this, "获取已作答内容失败:" + ex.Message);
             }
 
             lbCount.Text = (totalCount - answeredCount).ToString();
@@ -667,7 +669,9 @@ namespace SolveTra
                             }
                             catch (Exception ex)
                             {
-                                onSubmitAnswerError(alist);
+                                // The change flags are put back on the UI thread, which owns the
+                                // controls.
+                                this.Invoke(new Action(() => onSubmitAnswerError(alist)));
                                 AppLog.Error("【" + SubType + "提交答案异常】:" + ex.Message);
                                 lock (_locksubmitErrTimes)
                                 {

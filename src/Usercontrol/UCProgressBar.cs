@@ -28,6 +28,7 @@ namespace SolveTra.Usercontrol
             rectangle.Width = (int)(rectangle.Width * ((double)Value / (double)Maximum));
             solidBrush = new SolidBrush(this.BrushColor);
             paintevent.Graphics.FillRectangle(solidBrush, 0, 0, rectangle.Width, rectangle.Height);
+            solidBrush.Dispose();
         }
 
         protected override void Dispose(bool disposing)
