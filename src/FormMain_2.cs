@@ -440,6 +440,10 @@ namespace SolveTra
             // restores the answers made before.
             AppConfig.HasAnserItem = BL.GetUserItemAnswer();
             var hasAnserItem = AppConfig.HasAnserItem;
+            if (hasAnserItem.Result != 0)
+            {
+                throw new Exception(hasAnserItem.FailedReason);
+            }
             if (hasAnserItem.Data.ItemAnswerList == null)
             {
                 return;
@@ -704,6 +708,14 @@ namespace SolveTra
                 this.timer1.Stop();
                 MessageBox.Show("您的账号又在另外的设备上登录了，本次登录将强制退出！");
                 BL.AppExit(0);
+            }
+            // A reply reporting failure saved nothing, so the change flags are put back as after
+            // a thrown error.
+            if (rt.Result != 0)
+            {
+                onSubmitAnswerError(alist);
+                AppLog.Error("【提交答案失败】:" + rt.FailedReason);
+                return;
             }
             // Pushes the heartbeat phase away from this submit. Example: with FirstHBSeconds 5 and
             // Seconds3 30, timer3 restarts near 1, so the next heartbeat comes about 34 ticks

@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -138,6 +139,22 @@ namespace SolveTra.Tests
             Click(multiple, "B");
             Assert.True(Harness.Pump(() => Harness.Field<int>(form, "submitErrTimes") > 0, 10));
             Assert.True(Harness.Pump(() => multiple.IsChangeAfterSubmit, 5));
+
+            // a reply reporting failure saved nothing either, so the flag is put back
+            int refused = 0;
+            using (var refusing = new CountingServer(path =>
+            {
+                if (!path.EndsWith("SaveUserItemAnswer"))
+                {
+                    return null;
+                }
+                Interlocked.Increment(ref refused);
+                return "{\"Result\":1,\"FailedReason\":\"no\"}";
+            }))
+            {
+                AppConfig.ServerUrl = refusing.Url.TrimEnd('/');
+                Assert.True(Harness.Pump(() => refused >= AppConfig.ServerErrorRetryTimes && multiple.IsChangeAfterSubmit, 10));
+            }
 
             AppConfig.ServerUrl = url;
             Assert.True(Harness.Pump(() => Harness.Saved(multiple.Id)?.ItemAnswer == "B", 10));
