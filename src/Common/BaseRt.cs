@@ -23,10 +23,10 @@ namespace SolveTra.Common
     /// </summary>
     public class GetStudentNumberAcquireStudentNameRt: BaseRt
     {
-        public Data6 Data { get; set; }
+        public StudentNameData Data { get; set; }
     }
 
-    public class Data6
+    public class StudentNameData
     {
         public User User { get; set; }
     }
@@ -35,11 +35,11 @@ namespace SolveTra.Common
 
     public class GetStudentUserRt : BaseRt
     {
-        public Data1 Data { get; set; }
+        public StudentUserData Data { get; set; }
 
     }
 
-    public class Data1
+    public class StudentUserData
     {
         public string FirstLogin { get; set; }
         public User User { get; set; }
@@ -59,10 +59,10 @@ namespace SolveTra.Common
     #region 获取账号对应的试卷
     public class GetUserTestPaperRt : BaseRt
     {
-        public Data2 Data { get; set; }
+        public UserTestPaperData Data { get; set; }
     }
 
-    public class Data2
+    public class UserTestPaperData
     {
         public TestPaper TestPaper { get; set; }
     }
@@ -126,10 +126,10 @@ namespace SolveTra.Common
     #region 获取考生答案数据
     public class GetUserItemAnswerRt : BaseRt
     {
-        public Data3 Data { get; set; }
+        public UserItemAnswerData Data { get; set; }
     }
 
-    public class Data3
+    public class UserItemAnswerData
     {
         public ItemAnswerList[] ItemAnswerList { get; set; }
     }
@@ -150,10 +150,10 @@ namespace SolveTra.Common
 
     public class GetCurrentTestDateRt : BaseRt
     {
-        public Data4 Data { get; set; }
+        public CurrentTestDateData Data { get; set; }
     }
 
-    public class Data4
+    public class CurrentTestDateData
     {
         public CurrentTestDate CurrentTestDate { get; set; }
     }
@@ -191,10 +191,10 @@ namespace SolveTra.Common
     #region 获取题目压缩包下载地址
     public class GetTestItemFileZipInfoRt : BaseRt
     {
-        public Data5 Data { get; set; }
+        public TestItemFileZipInfoData Data { get; set; }
     }
 
-    public class Data5
+    public class TestItemFileZipInfoData
     {
         public TestItemPackageCdn TestItemPackageCdn { get; set; }
     }

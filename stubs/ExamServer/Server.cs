@@ -168,7 +168,7 @@ namespace ExamServer
                         User user = Students.FirstOrDefault(s => s.StudentNumber == form["studentNumber"]);
                         if (user == null)
                             return Fail("证件号不存在，请核对后重新输入");
-                        return new GetStudentNumberAcquireStudentNameRt { Data = new Data6 { User = user } };
+                        return new GetStudentNumberAcquireStudentNameRt { Data = new StudentNameData { User = user } };
                     }
                 case "GetStudentUser":
                     {
@@ -189,12 +189,12 @@ namespace ExamServer
                         activeToken[user.StudentNumber] = newToken;
                         if (firstLogin)
                             answers[user.StudentNumber] = new Dictionary<int, ItemAnswerList>();
-                        return new GetStudentUserRt { Data = new Data1 { FirstLogin = firstLogin ? "1" : "0", User = user, Token = newToken } };
+                        return new GetStudentUserRt { Data = new StudentUserData { FirstLogin = firstLogin ? "1" : "0", User = user, Token = newToken } };
                     }
                 case "GetCurrentTestDate":
                     return new GetCurrentTestDateRt
                     {
-                        Data = new Data4
+                        Data = new CurrentTestDateData
                         {
                             CurrentTestDate = new CurrentTestDate
                             {
@@ -215,7 +215,7 @@ namespace ExamServer
                     {
                         return new GetTestItemFileZipInfoRt
                         {
-                            Data = new Data5
+                            Data = new TestItemFileZipInfoData
                             {
                                 TestItemPackageCdn = new TestItemPackageCdn
                                 {
@@ -232,11 +232,11 @@ namespace ExamServer
                 case "GetUserTestPaper":
                     if (student == null)
                         return Fail("登录已失效");
-                    return new GetUserTestPaperRt { Data = new Data2 { TestPaper = PaperFor(student) } };
+                    return new GetUserTestPaperRt { Data = new UserTestPaperData { TestPaper = PaperFor(student) } };
                 case "GetUserItemAnswer":
                     if (student == null)
                         return Fail("登录已失效");
-                    return new GetUserItemAnswerRt { Data = new Data3 { ItemAnswerList = answers[student].Values.ToArray() } };
+                    return new GetUserItemAnswerRt { Data = new UserItemAnswerData { ItemAnswerList = answers[student].Values.ToArray() } };
                 case "SaveUserItemAnswer":
                     {
                         if (student == null)
