@@ -26,16 +26,16 @@ namespace SolveTra
         /// Seconds since the window was shown. Drives the scheduled answer submission in
         /// Timer1_Tick.
         /// </summary>
-        private int timer2 = 0;
+        private int submitTicks = 0;
         /// <summary>
         /// Seconds counter for the heartbeat schedule. HandleSubmitResult resets it to 1 so a
         /// heartbeat does not fire on the same tick as a submit.
         /// </summary>
-        private int timer3 = 0;
+        private int heartbeatTicks = 0;
         /// <summary>
         /// Seconds since label1 was double-clicked. After more than 2 ticks, exit is cleared again.
         /// </summary>
-        private int timer4 = 0;
+        private int exitTicks = 0;
         /// <summary>
         /// Set by double-clicking label1. While it is set, double-clicking label5 exits the app.
         /// </summary>
@@ -665,7 +665,7 @@ namespace SolveTra
                             {
                                 SaveUserItemAnswerRt rt = BL.SubmitAnswer(jsonanswer);
                                 // The result is handled on the UI thread, because
-                                // HandleSubmitResult shows dialogs and changes timer3.
+                                // HandleSubmitResult shows dialogs and changes heartbeatTicks.
                                 this.Invoke(new Action(() =>
                                 {
                                     HandleSubmitResult(rt, alist);
@@ -717,10 +717,9 @@ namespace SolveTra
                 AppLog.Error("【提交答案失败】:" + rt.FailedReason);
                 return;
             }
-            // Pushes the heartbeat phase away from this submit. Example: with FirstHBSeconds 5 and
-            // Seconds3 30, timer3 restarts near 1, so the next heartbeat comes about 34 ticks
-            // later instead of on the next matching tick.
-            timer3 = 1;//避免提交与心跳请求重合
+            // Restarts the heartbeat schedule from this submit. Example: with FirstHBSeconds 5 and
+            // Seconds3 30, the next heartbeat comes 4 ticks later, then every 30 ticks.
+            heartbeatTicks = 1;//避免提交与心跳请求重合
             AppLog.Info("【提交答案数量】:" + alist.Count);
             submitErrTimes = 0;
         }
@@ -769,10 +768,10 @@ namespace SolveTra
             }
 
             // All three counters advance once per second, whatever the state of the exam.
-            timer2++;
-            timer3++;
-            timer4++;
-            if (timer4 > 2)//防止某个地方不小心双击LABEL导致bug
+            submitTicks++;
+            heartbeatTicks++;
+            exitTicks++;
+            if (exitTicks > 2)//防止某个地方不小心双击LABEL导致bug
             {
                 exit = false;
             }
@@ -840,14 +839,14 @@ namespace SolveTra
                     // The first scheduled submit comes strictly after FirstSubmitSeconds. Example:
                     // with FirstSubmitSeconds 10 and Seconds1 60, submits happen at ticks 70, 130,
                     // 190 and so on.
-                    if (this.isCycleSubmit && timer2 > AppConfig.FirstSubmitSeconds && (timer2 - AppConfig.FirstSubmitSeconds) % AppConfig.Seconds1 == 0)
+                    if (this.isCycleSubmit && submitTicks > AppConfig.FirstSubmitSeconds && (submitTicks - AppConfig.FirstSubmitSeconds) % AppConfig.Seconds1 == 0)
                     {
                         SubmitAnswer();
                     }
                 }
             }
             //向服务器发送验证请求
-            if ((timer3 - AppConfig.FirstHBSeconds) % AppConfig.Seconds3 == 0)
+            if ((heartbeatTicks - AppConfig.FirstHBSeconds) % AppConfig.Seconds3 == 0)
             {
                 try
                 {
@@ -892,7 +891,7 @@ namespace SolveTra
         {
             // Opens the exit window. label5_DoubleClick exits only while exit is true, which lasts
             // about 2 ticks.
-            timer4 = 0;
+            exitTicks = 0;
             exit = true;
         }
 

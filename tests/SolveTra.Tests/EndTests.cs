@@ -69,7 +69,7 @@ namespace SolveTra.Tests
 
             Answer(form, "A");
             Tick(form, 2);
-            Assert.True(Harness.Pump(() => Harness.Field<int>(form, "timer3") == 1, 5));
+            Assert.True(Harness.Pump(() => Harness.Field<int>(form, "heartbeatTicks") == 1, 5));
             Tick(form, 1);
             Assert.Equal(3, Requests("Heartbeat"));
 
