@@ -156,10 +156,8 @@ namespace SolveTra
                 // Must run before the controls are built, so the head item of each merged group
                 // already carries MergeTestItemNo and TestItemIds.
                 MergeTestItemNo(keguanti);
-                int curwith = 0;
                 for (int i = 0; i < keguanti.Count; i++)
                 {
-                    curwith = curwith + 1;
                     #region 客观单选题型
                     if (keguanti[i].Type == 120011)//单选题
                     {
@@ -345,7 +343,6 @@ namespace SolveTra
                 lbZhuguanti.Text = (AppConfig.Keguanti.Count + 1).ToString();
                 lbZhuguanti.Click += (object s, EventArgs args) =>
                 {
-                    Label l = (Label)s;
                     try
                     {
                         if (AppConfig.ShowStyle == 3901)
@@ -592,7 +589,6 @@ namespace SolveTra
         {
             string jsonanswer;
             List<TestIdAnswersInfo> alist = new List<TestIdAnswersInfo>();
-            int i = 0;
             foreach (var item in panelMain.Controls)
             {
                 if (item is UCMultiple)
@@ -600,12 +596,11 @@ namespace SolveTra
                     UCMultiple ucMultiple = (UCMultiple)item;
                     if (ucMultiple.IsChangeAfterSubmit)
                     {
-                        alist.Add(((UCMultiple)item).GetAnswer());
+                        alist.Add(ucMultiple.GetAnswer());
                         // The flag is cleared before sending. A change made while the request is
                         // in flight sets it again and goes out next time. A failure puts it back
                         // through onSubmitAnswerError.
                         ucMultiple.IsChangeAfterSubmit = false;
-                        i++;
                     }
                 }
                 if (item is UCSingle)
@@ -613,9 +608,8 @@ namespace SolveTra
                     UCSingle ucSingle = (UCSingle)item;
                     if (ucSingle.IsChangeAfterSubmit)
                     {
-                        alist.Add(((UCSingle)item).GetAnswer());
+                        alist.Add(ucSingle.GetAnswer());
                         ucSingle.IsChangeAfterSubmit = false;
-                        i++;
                     }
                 }
             }
@@ -738,7 +732,7 @@ namespace SolveTra
                     if (item is UCMultiple)
                     {
                         UCMultiple ucMultiple = (UCMultiple)item;
-                        var AnswerInfo = ((UCMultiple)item).GetAnswer();
+                        var AnswerInfo = ucMultiple.GetAnswer();
                         if (AnswerInfo != null && ExceptionAnswerlist.Count > 0
                          && ExceptionAnswerlist.Exists(new Predicate<TestIdAnswersInfo>(a => a.itemId == AnswerInfo.itemId)))
                         {
@@ -748,7 +742,7 @@ namespace SolveTra
                     if (item is UCSingle)
                     {
                         UCSingle ucSingle = (UCSingle)item;
-                        var AnswerInfo = ((UCSingle)item).GetAnswer();
+                        var AnswerInfo = ucSingle.GetAnswer();
                         if (AnswerInfo != null && ExceptionAnswerlist.Count > 0
                         && ExceptionAnswerlist.Exists(new Predicate<TestIdAnswersInfo>(a => a.itemId == AnswerInfo.itemId)))
                         {
@@ -1076,7 +1070,6 @@ namespace SolveTra
         {
             // The list is rebuilt from scratch on each call, so removed answers do not linger.
             AppConfig.StudentAnswerList = new List<TestIdAnswersInfo>();
-            int i = 0;
             try
             {
                 foreach (var item in panelMain.Controls)
@@ -1098,8 +1091,7 @@ namespace SolveTra
                         // the snapshot.
                         if (answerInfo != null && answerInfo.itemId != 0 && answerInfo.answer != null && answerInfo.answer != "")
                         {
-                            AppConfig.StudentAnswerList.Add(((UCMultiple)item).GetAnswer());
-                            i++;
+                            AppConfig.StudentAnswerList.Add(ucMultiple.GetAnswer());
                         }
                     }
                     else if (item is UCSingle ucSingle)
@@ -1116,8 +1108,7 @@ namespace SolveTra
                         TestIdAnswersInfo answerInfo = ucSingle.GetAnswer();
                         if (answerInfo != null && answerInfo.itemId != 0 && answerInfo.answer != null && answerInfo.answer != "")
                         {
-                            AppConfig.StudentAnswerList.Add(((UCSingle)item).GetAnswer());
-                            i++;
+                            AppConfig.StudentAnswerList.Add(ucSingle.GetAnswer());
                         }
                     }
                 }

@@ -62,7 +62,7 @@ namespace SolveTra.Usercontrol
             // The options string is split on the full-width comma '，'; an ASCII comma is not a
             // separator, so "A,B" counts as one option. A null Options throws here.
             this.OptionCount = p.Options.Split('，').Length;
-            this.IsShowPDF = p.RawFileStatus == 1 ? true : false;
+            this.IsShowPDF = p.RawFileStatus == 1;
         }
 
         private int OptionTotallWidth;
@@ -108,8 +108,7 @@ namespace SolveTra.Usercontrol
                     panel.Location = new System.Drawing.Point(50, pv.Height + 10);
                 }
                 // Every option is placed at y = pv.Height + 10 and steps 50 px right, e.g. option
-                // 3 (i = 2) sits at x = 160; both branches of the Location test give the same
-                // point.
+                // 3 (i = 2) sits at x = 160.
                 for (int i = 0; i < OptionCount; i++)
                 {
                     string[] options = OptionString.Split('，');
@@ -118,7 +117,7 @@ namespace SolveTra.Usercontrol
                         Name = "cb" + i,
                         Text = options[i],
                         AutoSize = true,
-                        Location = IsShowPDF ? new System.Drawing.Point(60 + 50 * i, pv.Height + 10) : new System.Drawing.Point(60 + 50 * i, pv.Height + 10),
+                        Location = new System.Drawing.Point(60 + 50 * i, pv.Height + 10),
                         Size = new System.Drawing.Size(46, 33),
                         TabStop = true,
                         UseVisualStyleBackColor = true

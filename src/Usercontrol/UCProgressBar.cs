@@ -23,10 +23,9 @@ namespace SolveTra.Usercontrol
         /// </summary>
         protected override void OnPaint(PaintEventArgs paintevent)
         {
-            SolidBrush solidBrush = null;
             Rectangle rectangle = new Rectangle(0, 0, Width, Height);
-            rectangle.Width = (int)(rectangle.Width * ((double)Value / (double)Maximum));
-            solidBrush = new SolidBrush(this.BrushColor);
+            rectangle.Width = (int)(rectangle.Width * ((double)Value / Maximum));
+            SolidBrush solidBrush = new SolidBrush(this.BrushColor);
             paintevent.Graphics.FillRectangle(solidBrush, 0, 0, rectangle.Width, rectangle.Height);
             solidBrush.Dispose();
         }

@@ -62,7 +62,7 @@ namespace SolveTra.Usercontrol
             this.Pdf = p.PdfByte;
             this.OptionString = p.Options;
             this.OptionCount = p.Options.Split('，').Length;
-            this.IsShowPDF = p.RawFileStatus == 1 ? true : false;
+            this.IsShowPDF = p.RawFileStatus == 1;
             if (p.IsSpecialZhuguanti)
             {
                 this.IsSpecialZhuguanti = p.IsSpecialZhuguanti;
@@ -131,7 +131,7 @@ namespace SolveTra.Usercontrol
                         Name = "rb" + i,
                         Text = options[i],
                         AutoSize = true,
-                        Location = IsShowPDF ? new System.Drawing.Point(60 + 50 * i, pv.Height + 10) : new System.Drawing.Point(60 + 50 * i, pv.Height + 10),
+                        Location = new System.Drawing.Point(60 + 50 * i, pv.Height + 10),
                         Size = new System.Drawing.Size(46, 33),
                         TabStop = true,
                         UseVisualStyleBackColor = true
