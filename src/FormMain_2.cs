@@ -446,17 +446,17 @@ namespace SolveTra
                 return;
             }
 
-            int count1 = 0;
+            int emptyCount = 0;
             foreach (var item in hasAnserItem.Data.ItemAnswerList)
             {
                 if (string.IsNullOrEmpty(item.ItemAnswer))
                 {
-                    count1++;
+                    emptyCount++;
                 }
             }
             // Only entries with a non-empty ItemAnswer count as answered. Example: 10 entries with
             // 3 empty give 7.
-            answeredCount = hasAnserItem.Data.ItemAnswerList.Length - count1;
+            answeredCount = hasAnserItem.Data.ItemAnswerList.Length - emptyCount;
             if (answeredCount > 0)
             {
                 foreach (var itemAnswerList in hasAnserItem.Data.ItemAnswerList)

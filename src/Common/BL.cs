@@ -641,12 +641,12 @@ namespace SolveTra.Common
 
             // Removes only the extracted test_<TestId> folder; the zip stays in TempPath. Delete
             // failures, such as a file still in use, are ignored.
-            string whiteFileName = GetLoaclFilePath(AppConfig.TestId);
-            if (Directory.Exists(whiteFileName))
+            string folderName = GetLoaclFilePath(AppConfig.TestId);
+            if (Directory.Exists(folderName))
             {
                 try
                 {
-                    Directory.Delete(whiteFileName, true);
+                    Directory.Delete(folderName, true);
                 }
                 catch
                 {
