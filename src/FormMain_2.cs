@@ -1091,7 +1091,7 @@ namespace SolveTra
                         // the snapshot.
                         if (answerInfo != null && answerInfo.itemId != 0 && answerInfo.answer != null && answerInfo.answer != "")
                         {
-                            AppConfig.StudentAnswerList.Add(ucMultiple.GetAnswer());
+                            AppConfig.StudentAnswerList.Add(answerInfo);
                         }
                     }
                     else if (item is UCSingle ucSingle)
@@ -1108,7 +1108,7 @@ namespace SolveTra
                         TestIdAnswersInfo answerInfo = ucSingle.GetAnswer();
                         if (answerInfo != null && answerInfo.itemId != 0 && answerInfo.answer != null && answerInfo.answer != "")
                         {
-                            AppConfig.StudentAnswerList.Add(ucSingle.GetAnswer());
+                            AppConfig.StudentAnswerList.Add(answerInfo);
                         }
                     }
                 }

@@ -54,7 +54,6 @@ namespace SolveTra.Tests
             return single;
         }
 
-
         [Fact]
         public void HeartbeatsFollowTheScheduleMoveOffASubmitAndOnlyCountAThrownError()
         {
